@@ -15,6 +15,10 @@ public class EndCrash : MonoBehaviour {
 	void Update () {
 	
 	}
+	void ShowAd()
+	{
+		NeocortexData.Neocortex.onGameoverG(NeocortexData.Neocortex.AdPlacement.GAMEOVER_POPUP);
+	}
 	IEnumerator EndedWithCar()
 	{
 		// After a car hit, the end waits 2 s and then takes the same endOnce check as landing on

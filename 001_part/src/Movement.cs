@@ -66,6 +66,9 @@ public class Movement : MonoBehaviour
     }
     void UpdateCameraRot(float val)
     {
+        updatedCameraRot = mainCamera.eulerAngles;
+        updatedCameraRot.y = val;
+        mainCamera.eulerAngles = updatedCameraRot;
     }
 
 
@@ -161,8 +164,7 @@ public class Movement : MonoBehaviour
                         onceAnimation = false;
                         //shitftng Camera
                         iTween.ValueTo(gameObject, iTween.Hash("from", -6, "to", 0, "onupdate", "UpdateCameraPos", "oncomplete", "completed", "time", 1));
-                        // UpdateCameraRot has an empty body, so this tween changes nothing on
-                        // screen.
+                        // Turns the camera from 135 degrees about y to face down the road.
                         iTween.ValueTo(gameObject, iTween.Hash("from", 135, "to", 0, "onupdate", "UpdateCameraRot", "time", 1));
                         //enabling traffic and coins
                         trafficManager.GetComponentsInChildren<TrafficManager>()[0].enabled = true;

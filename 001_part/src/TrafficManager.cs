@@ -42,8 +42,7 @@ public class TrafficManager : MonoBehaviour
         nextPosition = transform.localPosition;
         for (int i = 0; i < numberOfObjects; i++)
         {
-            // Recycle has an empty body, so the vehicles keep their spawn positions until the
-            // first spawn.
+            // Each vehicle is laid ahead of the bike, a random road range beyond the one before.
             Recycle();
         }
     }
@@ -62,7 +61,13 @@ public class TrafficManager : MonoBehaviour
 
     private void Recycle()
     {
-
+        temp = objectQueue.Dequeue();
+        updatedVehiclePos.x = spawnPoint;
+        updatedVehiclePos.y = temp.position.y;
+        updatedVehiclePos.z = nextPosition.z + Movement.distanceTravelled;
+        temp.position = updatedVehiclePos;
+        nextPosition.z += Random.Range(minRoadRange, maxRoadRange);
+        objectQueue.Enqueue(temp);
     }
 
     IEnumerator SpawnVehicles()

@@ -84,6 +84,8 @@ namespace Dorvilio
 			}
 			catch(Exception e)
 			{
+				adConfig = null;
+				extraValues = null;
 				DorvilioManager.ShowLog("Parser.FromAdConfigJsonString :: failed to parse, exception: "+e);
 			}
 
