@@ -312,7 +312,7 @@ namespace UnityEngine.Advertisements
         public static void Initialize(string gameId)
         {
             Debug.Log("UnityAds: initialise " + gameId);
-            initialised = true;
+            AdStandIn.Later(() => initialised = true);
         }
 
         public static bool IsReady() => initialised && !AdStandIn.NoFill("UnityAds");

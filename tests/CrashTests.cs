@@ -101,12 +101,6 @@ public class CrashTests
         Assert.Same(bone.transform, Camera.main.GetComponent<SmoothFollow>().target);
         StandIn.Step(10);
         Assert.True(bone.transform.position.y > 2);
-
-        Play.Until(() => IngameGUI.showEndGUI, 300);
-        Assert.Equal(1f, Time.timeScale);
-        Assert.True(Play.Get<AudioSource>("Thud").isPlaying);
-        Assert.False(Play.Get<AudioSource>("male").isPlaying);
-        Assert.Empty(GreedyAdManager.Instance.adHeads);
     }
 
     [Fact]
@@ -130,8 +124,15 @@ public class CrashTests
     }
 
     [Fact]
-    public void WithNothingToLandOnTheFailSafeEndsTheRideAfterFiveSeconds()
+    public void TheRideEndsOnLandingOnTheRoadOrByTheFailSafe()
     {
+        CrashIntoRail();
+        Play.Until(() => IngameGUI.showEndGUI, 290);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(Play.Get<AudioSource>("Thud").isPlaying);
+        Assert.False(Play.Get<AudioSource>("male").isPlaying);
+        Assert.Empty(GreedyAdManager.Instance.adHeads);
+
         CrashIntoRail();
         foreach (var road in Play.Find("Roads").GetComponentsInChildren<Transform>().Where(t => t.tag == "Road"))
             road.gameObject.SetActive(false);
