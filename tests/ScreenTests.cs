@@ -158,14 +158,32 @@ public class ScreenTests
         Assert.Equal((-0.5f / 1.5f, 1 - 6.5f), (camera.position.x, camera.position.z));
         Assert.Equal(0.5f, steady.transform.position.z);
 
+        void Hold(float x, TouchPhase phase, int frames)
+        {
+            for (int i = 0; i < frames; i++)
+            {
+                Input.touches.Add(new Touch { position = new Vector2(x, 100), phase = phase });
+                StandIn.Step();
+            }
+        }
         rider.controls = Movement2.controlType.touch;
         rider.transform.eulerAngles = Vector3.zero;
-        for (int i = 0; i < 2; i++)
-        {
-            Input.touches.Add(new Touch { position = new Vector2(100, 100), phase = TouchPhase.Stationary });
-            StandIn.Step();
-        }
+        Hold(100, TouchPhase.Stationary, 2);
         Assert.Equal(35f, rider.transform.eulerAngles.z);
         Input.acceleration = Vector3.zero;
+
+        // Let go with a step that does not divide the lean: the bike still comes back upright.
+        rider.rotationSpeed = 4;
+        Hold(100, TouchPhase.Ended, 1);
+        StandIn.Step(11);
+        Assert.Equal(0f, rider.transform.eulerAngles.z);
+
+        // A touch that starts on the left and ends on the right lets go of the left lean too.
+        rider.rotationSpeed = 5;
+        Hold(100, TouchPhase.Stationary, 8);
+        Hold(1000, TouchPhase.Moved, 1);
+        Hold(1000, TouchPhase.Ended, 1);
+        StandIn.Step(10);
+        Assert.Equal(0f, rider.transform.eulerAngles.z);
     }
 }

@@ -277,7 +277,7 @@ public class IngameGUI : MonoBehaviour {
 					}
 
 					
-					if (GUI.Button (new Rect (Screen.width * .25f, Screen.height * .75f, Screen.height * .3f, Screen.width * .10f), "Main Menu")) {
+					if (GUI.Button (new Rect (Screen.width * .25f, Screen.height * .75f, Screen.width * .3f, Screen.height * .10f), "Main Menu")) {
 						iTween.CameraFadeDestroy ();
 						IngameGUI.gamePaused = false;
 						IngameGUI.showEndGUI = false;

@@ -37,18 +37,18 @@ public class Movement2 : MonoBehaviour
         {
             if (restoreLeftAngle)
             {
-                // Angles are compared with exact equality on floats, so the restore can overshoot
-                // zero and keep turning.
+                // Each step heads for zero from either side and the last lands on it exactly, so
+                // the exact comparisons below end the restore.
                 if (transform.localEulerAngles.z != 0)
                 {
-                    tiltAngle -= rotationSpeed;
+                    tiltAngle = Mathf.MoveTowards(tiltAngle, 0, rotationSpeed);
                 }
             }
             if (restoreRightAngle)
             {
                 if (transform.localEulerAngles.z != 0)
                 {
-                    tiltAngle += rotationSpeed;
+                    tiltAngle = Mathf.MoveTowards(tiltAngle, 0, rotationSpeed);
                 }
             }
             if (transform.localEulerAngles.z == 0)
@@ -71,13 +71,14 @@ public class Movement2 : MonoBehaviour
             }
 
             // Only the first touch is read; the left or right half of the screen picks the
-            // direction.
+            // direction, and its end lets go of both sides.
             if (Input.touchCount > 0 && Input.GetTouch(0).position.x < Screen.width / 2)
             {
                 leftPressed = true;
                 if (Input.GetTouch(0).phase == TouchPhase.Ended)
                 {
                     leftPressed = false;
+                    rightPressed = false;
                     restoreLeftAngle = true;
                 }
             }
@@ -87,6 +88,7 @@ public class Movement2 : MonoBehaviour
                 if (Input.GetTouch(0).phase == TouchPhase.Ended)
                 {
                     rightPressed = false;
+                    leftPressed = false;
                     restoreRightAngle = true;
                 }
             }
