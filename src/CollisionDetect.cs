@@ -85,7 +85,7 @@ public class CollisionDetect : MonoBehaviour {
 		timer = 0;
 	if (obj.gameObject.tag == "Coins") {
 
-			positionSync=positionSync = true;
+			positionSync = true;
 			onePlusPosition.x = obj.gameObject.transform.position.x;
 			onePlusPosition.y = obj.gameObject.transform.position.y;
 			onePlusPosition.z = transform.position.z+10;

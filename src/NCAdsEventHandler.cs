@@ -205,12 +205,10 @@ public class NCAdsEventHandler: MonoBehaviour {
         /*** REWARD APPROVED INFO CALLBACK ***/
         if (ev.Contains("REWARDAPPROVEDINFO"))
         {
-            char[] v1 = { '|' };
+            string[] parts = ev.Split('|');
 
-            string[] v = ev.Split(v1);
-
-            double rewardAmount = double.Parse(v[1]);
-            string rewardCurrency = v[2];
+            double rewardAmount = double.Parse(parts[1]);
+            string rewardCurrency = parts[2];
 
             Debug.Log("[NCV4] Applovin Ads Event Reward Approved info" + ev);
 

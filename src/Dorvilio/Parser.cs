@@ -31,8 +31,7 @@ namespace Dorvilio
 			jsonObject.AddField("skipTimerMessage", adConfig.SkipTimerMessage);
 			jsonObject.AddField("incentiveMessage", adConfig.IncentiveMessage);
 
-			string dorvilioConfigJsonString = jsonObject.ToString();
-			return dorvilioConfigJsonString;
+			return jsonObject.ToString();
 		}
 
 		/// <summary>
@@ -112,8 +111,7 @@ namespace Dorvilio
 			jsonObject.AddField("purchaseSignature", details.PurchaseSignature);
 			jsonObject.AddField("purchaseStore", details.PurchaseStore);
 
-			string iapJsonString = jsonObject.ToString();
-			return iapJsonString;
+			return jsonObject.ToString();
 		}
 		#endregion
 
@@ -152,8 +150,7 @@ namespace Dorvilio
 			jsonObject.AddField("flurryApplicationKey", config.FlurryApplicationKey);
 			jsonObject.AddField("selectedAnalyticsType", config.SelectedAnalyticsType);
 
-			string dorvilioConfigJsonString = jsonObject.ToString();
-			return dorvilioConfigJsonString;
+			return jsonObject.ToString();
 		}
 
 		#endregion
