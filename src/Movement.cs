@@ -52,7 +52,7 @@ public class Movement : MonoBehaviour
         distanceTravelledText.GetComponent<GUIText>().fontSize = (int)(Screen.height * 0.06f);
         speedText.GetComponent<GUIText>().fontSize = (int)(Screen.height * 0.045f);
     }
-    float val = 0.5f;
+    float cameraSlideBack = 0.5f;
     void UpdateCameraPos(float value)
     {
         updatedCameraPos.x = value;
@@ -197,8 +197,8 @@ public class Movement : MonoBehaviour
                 {
                     // After start the camera slides back 0.2 more each frame until it is 6.5
                     // behind, then locks there and tilt control begins.
-                    updatedCameraPos.z = (transform.position.z + 5.5f) - val;
-                    val += 0.2f;
+                    updatedCameraPos.z = (transform.position.z + 5.5f) - cameraSlideBack;
+                    cameraSlideBack += 0.2f;
                 }
                 else
                 {

@@ -13,7 +13,7 @@ public class TrafficManager : MonoBehaviour
     public static float minWaitTime;
     public static float maxWaitTime;
     public float currentWaitTime;
-    Transform temp;
+    Transform vehicle;
     public float spawnDistance;
     bool coRoutineCalled = false;
 
@@ -61,13 +61,13 @@ public class TrafficManager : MonoBehaviour
 
     private void Recycle()
     {
-        temp = objectQueue.Dequeue();
+        vehicle = objectQueue.Dequeue();
         updatedVehiclePos.x = spawnPoint;
-        updatedVehiclePos.y = temp.position.y;
+        updatedVehiclePos.y = vehicle.position.y;
         updatedVehiclePos.z = nextPosition.z + Movement.distanceTravelled;
-        temp.position = updatedVehiclePos;
+        vehicle.position = updatedVehiclePos;
         nextPosition.z += Random.Range(minRoadRange, maxRoadRange);
-        objectQueue.Enqueue(temp);
+        objectQueue.Enqueue(vehicle);
     }
 
     IEnumerator SpawnVehicles()
@@ -75,24 +75,24 @@ public class TrafficManager : MonoBehaviour
         coRoutineCalled = true;
         yield return new WaitForSeconds(currentWaitTime);
         number = Random.Range(0, Vehicles.Length);
-        temp = objectQueue.Dequeue();
+        vehicle = objectQueue.Dequeue();
         // Both branches place the vehicle the same way: at spawnPoint, spawnDistance ahead of the
         // bike.
-        if (temp.GetComponent<TrafficMovement>().incoming)
+        if (vehicle.GetComponent<TrafficMovement>().incoming)
         {
             updatedVehiclePos.x = spawnPoint;
-            updatedVehiclePos.y = temp.position.y;
+            updatedVehiclePos.y = vehicle.position.y;
             updatedVehiclePos.z = spawnDistance + Movement.distanceTravelled;
-            temp.position = updatedVehiclePos;
+            vehicle.position = updatedVehiclePos;
         }
-        else if (!temp.GetComponent<TrafficMovement>().incoming)
+        else if (!vehicle.GetComponent<TrafficMovement>().incoming)
         {
             updatedVehiclePos.x = spawnPoint;
-            updatedVehiclePos.y = temp.position.y;
+            updatedVehiclePos.y = vehicle.position.y;
             updatedVehiclePos.z = spawnDistance + Movement.distanceTravelled;
-            temp.position = updatedVehiclePos;
+            vehicle.position = updatedVehiclePos;
         }
-        objectQueue.Enqueue(temp);
+        objectQueue.Enqueue(vehicle);
         coRoutineCalled = false;
     }
 }
